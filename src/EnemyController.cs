@@ -1,0 +1,24 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Spawn points and enemy prefabs are assigned in the Inspector.
+/// </summary>
+public class EnemyController : MonoBehaviour 
+{
+
+    public GameObject[] generateposition;
+    public GameObject[] enemy;
+    ArrayList positionsx;
+    ArrayList positionsz;
+    Vector3 positions;
+    void Start()
+    {
+        positionsx= new ArrayList();
+        positionsz= new ArrayList();
+    }
+    void Update()
+    {
+    
+    }
+}
