@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 
-public static class GameConstants
+public static class Constants
 {
 
 	
