@@ -21,4 +21,10 @@ public class EnemyController : MonoBehaviour
     {
     
     }
+    void GenerateEnemy()
+    {
+        GameObject spawnPoint = generateposition[Random.Range(0, generateposition.Length)];
+        positions = spawnPoint.transform.position;
+        Instantiate(enemy[Random.Range(0, enemy.Length)], positions, spawnPoint.transform.rotation);
+    }
 }

@@ -27,4 +27,12 @@ public class EventBroadcaster : MonoBehaviour
     {
         CheckHorseWinMsg();
     }
+    public void EnemyKilled()
+    {
+        Constants.totalCoins++;
+    }
+    public void PlayerKilled()
+    {
+        Constants.isMissionFailed = true;
+    }
 }
