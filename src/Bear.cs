@@ -182,11 +182,11 @@ public class Bear : MonoBehaviour
             character.SimpleMove(forward * -finalSpeed);
         else if (!(Constants.isGameOver) && !(Constants.isGamePaused))
             character.SimpleMove(forward * (finalSpeed + speedincrement));
+        if (character.isGrounded) moveDirection.y = 0;
         if(Input.GetButtonDown("Jump")) {
             moveDirection.y = jumpSpeed;
         }
-        // Gravity of 13 units per second squared pulls moveDirection.y down every frame. Only a
-        // jump press raises it.
+        // Gravity of 13 units per second squared pulls moveDirection.y down; the ground stops it.
         moveDirection.y-=13f*Time.deltaTime;      
         character.Move(moveDirection * Time.deltaTime);
     }

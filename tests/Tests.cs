@@ -115,6 +115,8 @@ public class LevelTests
         Assert.True(Position.y > 2);
         Level.Run("-", 100);
         Assert.Equal(1f, Position.y);
+        Level.Run("B", 390); // a second off the ground
+        Assert.True(Position.y > -9);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: the host builds the scene and calls Engine.Frame(). No renderer; colliders
-// are boxes; directions turn by the yaw (eulerAngles.y) only, positive yaw turning +z towards +x as in Unity.
+// are boxes; directions turn by the yaw (eulerAngles.y) only.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,7 +57,7 @@ public class GameObject : Object
 
     internal GameObject Clone(Vector3 position, Vector3 eulerAngles)
     {
-        GameObject copy = new GameObject(name) { tag = tag, layer = layer };
+        GameObject copy = new GameObject(name) { tag = tag };
         (copy.transform.position, copy.transform.eulerAngles) = (position, eulerAngles);
         foreach (Component component in components.Skip(1))
             copy.Add(component.Copy());
@@ -114,14 +114,15 @@ public class Collider : Component
 
 public class CharacterController : Collider
 {
+    public bool isGrounded;
     public void SimpleMove(Vector3 speed) => transform.position += new Vector3(speed.x, 0, speed.z) * Time.deltaTime;
 
     public void Move(Vector3 motion)
     {
-        float bottom = min.y;
+        (float bottom, isGrounded) = (min.y, false);
         transform.position += motion;
         foreach (Collider c in Engine.Colliders().Where(c => !c.isTrigger && bottom >= c.max.y - 0.01f && min.y < c.max.y && Across(c, 0) && Across(c, 2)))
-            transform.position.y = c.max.y + size.y / 2;
+            (transform.position.y, isGrounded) = (c.max.y + size.y / 2, true);
     }
 }
 
