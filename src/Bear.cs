@@ -74,8 +74,8 @@ public class Bear : MonoBehaviour
             audio.Stop();
         }
 
-        Collider[] silverShips = Physics.OverlapSphere(BearObject.transform.position, 4, enemyLayer);
-        Collider[] objstacle = Physics.OverlapSphere(BearObject.transform.position, 25, obstaclelayer);
+        Collider[] enemies = Physics.OverlapSphere(BearObject.transform.position, 4, enemyLayer);
+        Collider[] obstacles = Physics.OverlapSphere(BearObject.transform.position, 25, obstaclelayer);
        
         BearObject.animation["BullRunning"].speed = 5f;
 
