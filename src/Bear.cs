@@ -116,8 +116,7 @@ public class Bear : MonoBehaviour
          // Use the 2 front buttons to steer
         if (Input.touchCount > 0)
         {
-            int tempCount = Input.touchCount;
-            for (int i = 0; i < tempCount; i++)
+            for (int i = 0; i < Input.touchCount; i++)
             {
                 RaycastHit hit2;
                 //checks ray on front of the steering buttons  Right

@@ -20,7 +20,7 @@ public class BullCollisionScript : MonoBehaviour
             // Unity logs an error.
             gm.SendMessage("GenerateEnemy");
 
-            GameObject dust = ((GameObject)Instantiate(blood, transform.position, transform.rotation));
+            GameObject dust = (GameObject)Instantiate(blood, transform.position, transform.rotation);
             Destroy(dust, 0.5f);
             if (!(Constants.isGamePaused) && PlayerPrefs.GetInt("MusicValue") == 1)
             {
@@ -57,7 +57,7 @@ public class BullCollisionScript : MonoBehaviour
                 gm.SendMessage("gameoversound", SendMessageOptions.DontRequireReceiver);
             }
 
-            GameObject dust = ((GameObject)Instantiate(blood, transform.position, transform.rotation));
+            GameObject dust = (GameObject)Instantiate(blood, transform.position, transform.rotation);
             Destroy(dust, 0.5f);
             gameObject.animation.Play("BullSitting");
             StartCoroutine("Delay");
@@ -90,7 +90,7 @@ public class BullCollisionScript : MonoBehaviour
         {
             // Each checkpoint adds 3. After three checkpoints, with speed 5, forward speed is 2.5
             // + 9 = 11.5.
-            GameObject.Find("MainPlayer").GetComponent<Bear>().speedincrement = GameObject.Find("MainPlayer").GetComponent<Bear>().speedincrement+3;
+            GameObject.Find("MainPlayer").GetComponent<Bear>().speedincrement += 3;
             Debug.Log("Checkpoint");
         }
     
